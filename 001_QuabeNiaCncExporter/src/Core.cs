@@ -1,0 +1,662 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Forms;
+using QuabeNia.CncExporter.Commands;
+using QuabeNia.CncExporter.Properties;
+using QuabeNia.CncUtils;
+using QuabeNia.CncUtils.WallPlusExport;
+using QuabeNia.ElementExtentions;
+using QuabeNia.ElementExtentions.StorageClasses.CNC;
+using QuabeNia.ElementExtentions.StorageClasses.CNC.DataClasses;
+using QuabeNia.ElementUtils;
+using QuabeNia.ElementUtils.StorageClasses;
+using QuabeNia.LoggingUtility;
+using QuabeNia.ProgressBar;
+using QuabeNia.Revit.Extentions.Utilities;
+using QuabeNia.Revit.FramingExtensions4D;
+using QuabeNia.Revit.FramingExtensions4D.Classes.DataClasses;
+using QuabeNia.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using QuabeNia.Revit.FramingExtensions4D.Classes.Geometry.Openings.DataClasses;
+using QuabeNia.Revit.FramingExtensions4D.Classes.Selection;
+using QuabeNia.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
+using QuabeNia.Revit.FramingExtensions4D.Forms.CncExporter.Forms;
+using QuabeNia.Survey.BusinessLogic;
+using QuabeNia.Utilities;
+using QuabeNia.Utilities.Extensions;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
+
+namespace QuabeNia.CncExporter
+{
+    internal class Core
+    {
+        public Result Result;
+        public UIApplication uiApp;
+        public string TransactionName;
+        private Document _doc;
+        public string message;
+        public ElementSet elements;
+        public string action;
+        public string actionParam;
+        private Transaction _transaction;
+
+        public void Start()
+        {
+            Licensing.LicencingValidation.StartIfValid(StartProtected, Licensing.Licenses.CheckForCncExporterLicense);
+        }
+
+        public void StartProtected()
+        {
+            Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
+            Ac.Mui.Localization.Language = Utilities.AppDomainUtils.ConfigAppDomain.GetDesiredLanguage();
+            Ac.Mui.Utils.Culture.SetEnglishDecimalNumberFormat();
+            Utilities.AppDomainUtils.ConfigAppDomain.InitAppDomain(Ac.Mui.Localization.Language,
+                Resources.ApplicationData_ProductH2, Resources.ApplicationData_SubProductH2,
+                commandEHelp.GetHelpURL(), CurrentComponent.Component.DisplayName);
+            Utilities.AppDomainUtils.ConfigAppDomain.SetComponentName(CurrentComponent.Component.DisplayName);
+            Result = Result.Failed;
+            if (GlobalErrorHandler.HaveGlobalErrors())
+            {
+                return;
+            }
+
+            _doc = uiApp.ActiveUIDocument.Document;
+            _transaction = new Transaction(uiApp.ActiveUIDocument.Document);
+            _transaction.Start(TransactionName);
+            try
+            {
+                switch (action)
+                {
+                    case "CommandExportHowickTruss":
+                        Result = ExportTrussToCNC(TypeOfCncExport.Normal, CncType.Howick);
+                        break;
+                    case "CommandExportMetrollTruss":
+                        Result = ExportTrussToCNC(TypeOfCncExport.Normal, CncType.Metroll);
+                        break;
+                    case "CommandTrussNumberOfScrews":
+                        Result = CalculateNumberOfScrewsForTruss();
+                        break;
+                    case "CommandExportHowickWall":
+                        Result = ExportWallToCNC(TypeOfCncExport.Normal, CncType.Howick);
+                        break;
+                    case "CommandExportMetrollWall":
+                        Result = ExportWallToCNC(TypeOfCncExport.Normal, CncType.Metroll);
+                        break;
+                    case "CommandWallNumberOfScrews":
+                        Result = CalculateNumberOfScrewsForWall();
+                        break;
+                    case "CommandExportSimpleLogWall":
+                        Result = ExportLogWallToCNC(TypeOfCncExport.Normal, CncType.SimpleLogWall);
+                        break;
+                    case "CommandSetLocationMarks":
+                        Result = SetLocationMarks();
+                        break;
+                    case "CommandSetAdditionalCut":
+                        Result = SetAdditionalCut();
+                        break;
+                }
+
+                if (_transaction.GetStatus() == TransactionStatus.Started)
+                {
+                    if (Result == Result.Succeeded)
+                    {
+                        _transaction.Commit();
+                    }
+                    else
+                    {
+                        _transaction.RollBack();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (_transaction.GetStatus() == TransactionStatus.Started)
+                {
+                    _transaction.RollBack();
+                }
+
+                System.Windows.Forms.MessageBox.Show(ex.ToString(), Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(),
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            ProgressUtilities.Hide(true);
+            SurveyHelper.InitializeSurvey();
+        }
+
+        private Result ExportLogWallToCNC(TypeOfCncExport exportDestination, CncType cncType, bool bySettigs = true)
+        {
+            Result result = Result.Succeeded;
+            try
+            {
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.LogWall;
+                List<WallAndFrames> wallsAndFramesFromStudOrWall =
+                    WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(_doc, uiApp.ActiveUIDocument, "", false, false,
+                        false);
+                wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
+
+                //Cleanups
+                SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
+
+                if (wallsAndFramesFromStudOrWall.Count > 0)
+                {
+                    if (bySettigs)
+                    {
+                        WPFCNCExportSettings frm = new WPFCNCExportSettings(uiApp);
+                        var res = frm.ShowDialog();
+                        if (res.HasValue && res.Value)
+                        {
+                            CNCExportSettings exportSettings = CNCExportSettings.OpenConfig();
+                            if (exportSettings != null)
+                            {
+                                CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                                cncExporter6.ExportDestination = exportDestination;
+                                CncConfig cncConfig =
+                                    CncConfigRepositoryDummy.GetCncConfig(cncType);
+                                cncExporter6.CollectLogsWallFramesData(wallsAndFramesFromStudOrWall, cncConfig, exportSettings);
+
+                                if (cncExporter6.LogWallsForExport != null && cncExporter6.LogWallsForExport.Count > 0)
+                                {
+                                    cncExporter6.LogWallsForExport.RemoveAll(x => string.IsNullOrWhiteSpace(x.FM_SortMark));
+
+                                    List<string> createdFilePathList = new List<string>();
+                                    cncExporter6.LogWallsForExport = cncExporter6.LogWallsForExport.OrderBy(x => x.FM_SortMark, new Utilities.Comparers.AlphanumComparatorIvariantCultureInfo<string>()).ToList();
+
+                                    if (!cncExporter6.CheckWallsForExportForMaxLogLenght(exportSettings))
+                                    {
+                                        return Result.Cancelled;
+                                    }
+
+                                    if (exportSettings.SortByWall)
+                                    {
+                                        if (!cncExporter6.CheckLogsForSortByWallsParametersAndSort(exportSettings.SingleFile))
+                                        {
+                                            return Result.Cancelled;
+                                        }
+
+                                        cncExporter6.ExportDataByWall(exportSettings, ref createdFilePathList);
+                                    }
+                                    else
+                                    {
+                                        if (!cncExporter6.CheckLogsForSortByPackParametersAndSort(exportSettings.SingleFile))
+                                        {
+                                            return Result.Cancelled;
+                                        }
+
+                                        cncExporter6.ExportDataByPack(exportSettings, ref createdFilePathList);
+                                    }
+
+                                    if (createdFilePathList != null && createdFilePathList.Count > 0)
+                                    {
+                                        String msg = "";
+                                        msg = "CNC Export finnished.\n\n";
+                                        msg += "Exported logs files:\n";
+                                        for (int i = 0; i < createdFilePathList.Count; i++)
+                                        {
+                                            msg += createdFilePathList[i];
+                                            if (i != createdFilePathList.Count - 1)
+                                            {
+                                                msg += "\n";
+                                            }
+                                        }
+
+                                        MessageBoxUtilities.ShowMessage1(msg, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                                    }
+                                }
+                                else
+                                {
+                                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoLogWallsSelected"),
+                                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    result = Result.Cancelled;
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
+                        int counter2 = 0;
+                        CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                        cncExporter6.ExportDestination = exportDestination;
+                        List<string> createdFilePathList = new List<string>();
+                        foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
+                        {
+                            Progress.SetStatus(
+                                string.Format(
+                                    Ac.Mui.Localization.GetString("messagExportintWallToCNCMultipleFrames"),
+                                    ++counter2, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
+                            if (wallAndFrames != null)
+                            {
+                                List<TotalFrame> resultList =
+                                    wallAndFrames.Frames.FindAll(
+                                        x =>
+                                            x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
+                                            Config.ConfigurationType.Frame);
+                                foreach (TotalFrame totalFrame in resultList)
+                                {
+                                    CncConfig cncConfig =
+                                        CncConfigRepositoryDummy.GetCncConfig(cncType);
+                                    if (!cncExporter6.ExportLogWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, ref createdFilePathList))
+                                    {
+                                        return Result.Cancelled;
+                                    }
+                                }
+                            }
+                        }
+
+                        if (createdFilePathList != null && createdFilePathList.Count > 0)
+                        {
+                            String msg = "";
+                            msg = "CNC Export finnished.\n\n";
+                            msg += "Exported logs files:\n";
+                            for (int i = 0; i < createdFilePathList.Count; i++)
+                            {
+                                msg += createdFilePathList[i];
+                                if (i != createdFilePathList.Count - 1)
+                                {
+                                    msg += "\n";
+                                }
+                            }
+
+                            MessageBoxUtilities.ShowMessage1(msg, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
+                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    result = Result.Cancelled;
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+            finally
+            {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+            }
+
+            return result;
+        }
+
+        private Result SetAdditionalCut()
+        {
+            Result result = Result.Cancelled;
+            if (SetAdditionalCutParameter(uiApp))
+            {
+                result = Result.Succeeded;
+            }
+
+            return result;
+        }
+
+        public static bool SetAdditionalCutParameter(UIApplication uiApp)
+        {
+            bool result = false;
+            try
+            {
+                var doc11 = uiApp.ActiveUIDocument.Document;
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.TrussLog;
+
+                List<WallAndFrames> wallsAndFramesFromStudOrWall =
+                    WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(doc11, uiApp.ActiveUIDocument, "",
+                        false, false,
+                        false);
+                wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
+
+                //Cleanups
+                SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
+
+                if (wallsAndFramesFromStudOrWall.Count > 0)
+                {
+                    Progress.Show(Ac.Mui.Localization.GetString("messageMarkingFrames"), true, false);
+                    int counter = 0;
+                    foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
+                    {
+                        if (wallAndFrames != null)
+                        {
+                            Progress.SetStatus(
+                                string.Format(
+                                    Ac.Mui.Localization.GetString("messageAnalizingFrames"),
+                                    ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
+                            List<TotalFrame> resultList1 =
+                                wallAndFrames.Frames.FindAll(
+                                    x =>
+                                        x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
+                                        Config.ConfigurationType.Frame);
+                            foreach (TotalFrame totalFrame in resultList1)
+                            {
+                                Progress.SetComment(Ac.Mui.Localization.GetString("messageCollectingFrames"));
+                                List<FamilyInstance> selectedFrameFamilyInstanceFromFrameHostExLogData = totalFrame.GetAllFrameBeams(doc11);
+                                if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
+                                    selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
+                                    0)
+                                {
+                                    //Cleanups
+                                    selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
+                                        x => x == null);
+                                    if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
+                                        selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
+                                        0)
+                                    {
+                                        //Cleanups
+                                        selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
+                                            x =>
+                                                x.Symbol.GetParameterValueString(
+                                                    Resources
+                                                        .RememberSelectionUserData_Key_WallStud_Usage) !=
+                                                RevitFamilyTypeParameterData.WallStud.TrussLogValue);
+                                        if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
+                                            selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
+                                            0)
+                                        {
+                                            List<CNCElement> cncTrussMembers =
+                                                CncElementUtils.ExtractLocationCurvesForTrussMembers(
+                                                    selectedFrameFamilyInstanceFromFrameHostExLogData,
+                                                    CNCElementType.NORMAL, null);
+                                            if (cncTrussMembers != null &&
+                                                cncTrussMembers.Count > 0)
+                                            {
+                                                //Collect extendedLog data (etc. TC/TT angle to log...)
+                                                cncTrussMembers.ForEach(x => x.CollectLengheningData(false, true));
+                                                foreach (CNCElement cncElement in cncTrussMembers)
+                                                {
+                                                    if (cncElement != null &&
+                                                        cncElement.InstanceElement != null &&
+                                                        cncElement.CurveOfInstance != null)
+                                                    {
+                                                        CNCElement cNCElementOut =
+                                                            CNCElementCollection.CollectConnectedElementsForLog(
+                                                                wallAndFrames.FrameHost.DirectFrameHost,
+                                                                CNCElementType.WALL_LOG, cncElement, false);
+                                                        if (cNCElementOut != null &&
+                                                            cNCElementOut.ConnectedOtherElements != null &&
+                                                            cNCElementOut.ConnectedOtherElements.Count > 0)
+                                                        {
+                                                            bool isFirstNonZeroRotationAngle = false;
+                                                            bool isSecondNonZeroRotationAngle = false;
+                                                            bool needsAdditionalCut = false;
+                                                            CNCElementCollection.AnalyzeLogForAdditionalElementsData(cNCElementOut, out isFirstNonZeroRotationAngle, out isSecondNonZeroRotationAngle, out needsAdditionalCut);
+                                                            if (cNCElementOut.InstanceElement.SetParameterValue(Resources.SharedParameterColumnName_additional_cut, needsAdditionalCut))
+                                                            {
+                                                                result = true;
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
+                        Ac.Mui.Localization.GetString("CommandSetAdditionalCut"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+
+            return result;
+        }
+
+        private Result SetLocationMarks()
+        {
+            Result result = Result.Cancelled;
+            if (WallLocationMarker.MarkWallLogs(uiApp))
+            {
+                result = Result.Succeeded;
+            }
+
+            return result;
+        }
+
+        private Result ExportTrussToCNC(TypeOfCncExport exportDestination, CncType cncType)
+        {
+            Result result = Result.Succeeded;
+            try
+            {
+                List<Truss> list = SelectionUtils.GetAllTrussesFromSelection(uiApp.ActiveUIDocument);
+                if (list.Count > 0)
+                {
+                    Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
+                    int counter2 = 0;
+                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                    cncExporter6.ExportDestination = exportDestination;
+                    foreach (Truss truss in list)
+                    {
+                        Progress.SetStatus(
+                            string.Format(Ac.Mui.Localization.GetString("messagExportintTrussToCNCMultipleFrames"),
+                                ++counter2, list.Count, truss.Id.IntOrLong()));
+                        if (truss != null)
+                        {
+                            CncConfig cncConfig =
+                                CncConfigRepositoryDummy.GetCncConfig(cncType);
+                            if (!cncExporter6.ExportTruss(truss, cncConfig, CncType.TRUSS_NAD))
+                            {
+                                return Result.Cancelled;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoTrussesSelected"),
+                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    result = Result.Cancelled;
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+            finally
+            {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+            }
+
+            return result;
+        }
+
+        private Result CalculateNumberOfScrewsForTruss()
+        {
+            Result result = Result.Succeeded;
+            try
+            {
+                List<Truss> list = SelectionUtils.GetAllTrussesFromSelection(uiApp.ActiveUIDocument);
+                if (list.Count > 0)
+                {
+                    Progress.Show(Ac.Mui.Localization.GetString("cCalulateCNCSrews"), true, false);
+                    int counter2 = 0;
+                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                    cncExporter6.SetCalculateScrews();
+                    CncConfig howickCncConfig = new CncConfig();
+                    howickCncConfig = CncConfigRepositoryDummy.CreateDefaultCNCCommandHowick(true);
+                    howickCncConfig.SetCalulateScrews();
+                    foreach (Truss truss in list)
+                    {
+                        Progress.SetStatus(string.Format(Ac.Mui.Localization.GetString("messageCalulatingCNCScrewsTruss"),
+                            ++counter2, list.Count, truss.Id.IntOrLong()));
+                        if (truss != null)
+                        {
+                            if (!cncExporter6.ExportTruss(truss, howickCncConfig, CncType.TRUSS_NAD))
+                            {
+                                return Result.Cancelled;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoTrussesSelected"),
+                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    result = Result.Cancelled;
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+            finally
+            {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+            }
+
+            return result;
+        }
+
+        private Result ExportWallToCNC(TypeOfCncExport exportDestination, CncType cncType)
+        {
+            Result result = Result.Succeeded;
+            try
+            {
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Wall;
+                List<WallAndFrames> wallsAndFramesFromStudOrWall =
+                    WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(_doc, uiApp.ActiveUIDocument, "", false, false,
+                        false);
+                wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
+
+                //Cleanups
+                SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
+
+                if (wallsAndFramesFromStudOrWall.Count > 0)
+                {
+                    Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
+                    int counter2 = 0;
+                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                    cncExporter6.ExportDestination = exportDestination;
+                    foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
+                    {
+                        Progress.SetStatus(
+                            string.Format(
+                                Ac.Mui.Localization.GetString("messagExportintWallToCNCMultipleFrames"),
+                                ++counter2, wallsAndFramesFromStudOrWall.Count, (wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()).ToString()));
+                        if (wallAndFrames != null)
+                        {
+                            List<TotalFrame> resultList =
+                                wallAndFrames.Frames.FindAll(
+                                    x =>
+                                        x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
+                                        Config.ConfigurationType.Frame);
+                            foreach (TotalFrame totalFrame in resultList)
+                            {
+                                CncConfig cncConfig =
+                                    CncConfigRepositoryDummy.GetCncConfig(cncType);
+                                if (!cncExporter6.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, CncType.WALL_NAD))
+                                {
+                                    return Result.Cancelled;
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
+                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    result = Result.Cancelled;
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+            finally
+            {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+            }
+
+            return result;
+        }
+
+        private Result CalculateNumberOfScrewsForWall()
+        {
+            Result result = Result.Succeeded;
+            try
+            {
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Wall;
+                List<WallAndFrames> wallsAndFramesFromStudOrWall =
+                    WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(_doc, uiApp.ActiveUIDocument, "", false, false,
+                        false);
+                wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
+
+                //Cleanups
+                SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
+
+                if (wallsAndFramesFromStudOrWall.Count > 0)
+                {
+                    Progress.Show(Ac.Mui.Localization.GetString("cCalulateCNCSrews"), true, false);
+                    int counter2 = 0;
+                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
+                    cncExporter6.SetCalculateScrews();
+                    CncConfig howickCncConfig = CncConfigRepositoryDummy.CreateDefaultCNCCommandHowick(true);
+                    howickCncConfig.CncCommands.First(x => x.Command == CncCommand.Stud1Stud2).CommandCode = "SCREW_COUNT";
+                    foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
+                    {
+                        Progress.SetStatus(
+                            string.Format(Ac.Mui.Localization.GetString("messageCalulatingCNCScrewsWall"),
+                                ++counter2, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong().ToString()));
+                        if (wallAndFrames != null)
+                        {
+                            List<TotalFrame> resultList =
+                                wallAndFrames.Frames.FindAll(
+                                    x =>
+                                        x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
+                                        Config.ConfigurationType.Frame);
+                            foreach (TotalFrame totalFrame in resultList)
+                            {
+                                if (!cncExporter6.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame,
+                                    howickCncConfig, CncType.WALL_NAD))
+                                {
+                                    return Result.Cancelled;
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
+                        Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    result = Result.Cancelled;
+                }
+            }
+            catch
+            {
+                /* ignored */
+            }
+            finally
+            {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+            }
+
+            return result;
+        }
+    }
+}
