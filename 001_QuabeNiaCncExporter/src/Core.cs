@@ -19,7 +19,6 @@ using QuabeNia.Revit.Extentions.Utilities;
 using QuabeNia.Revit.FramingExtensions4D;
 using QuabeNia.Revit.FramingExtensions4D.Classes.DataClasses;
 using QuabeNia.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using QuabeNia.Revit.FramingExtensions4D.Classes.Geometry.Openings.DataClasses;
 using QuabeNia.Revit.FramingExtensions4D.Classes.Selection;
 using QuabeNia.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
 using QuabeNia.Revit.FramingExtensions4D.Forms.CncExporter.Forms;
@@ -55,7 +54,7 @@ namespace QuabeNia.CncExporter
             Ac.Mui.Localization.Language = Utilities.AppDomainUtils.ConfigAppDomain.GetDesiredLanguage();
             Ac.Mui.Utils.Culture.SetEnglishDecimalNumberFormat();
             Utilities.AppDomainUtils.ConfigAppDomain.InitAppDomain(Ac.Mui.Localization.Language,
-                Resources.ApplicationData_ProductH2, Resources.ApplicationData_SubProductH2,
+                Properties.Resources.ApplicationData_ProductH2, Properties.Resources.ApplicationData_SubProductH2,
                 commandEHelp.GetHelpURL(), CurrentComponent.Component.DisplayName);
             Utilities.AppDomainUtils.ConfigAppDomain.SetComponentName(CurrentComponent.Component.DisplayName);
             Result = Result.Failed;
@@ -76,6 +75,18 @@ namespace QuabeNia.CncExporter
                         break;
                     case "CommandExportMetrollTruss":
                         Result = ExportTrussToCNC(TypeOfCncExport.Normal, CncType.Metroll);
+                        break;
+                    case "CommandExportHowickTrussToParameter":
+                        Result = ExportTrussToCNC(TypeOfCncExport.ToParameter, CncType.Howick);
+                        break;
+                    case "CommandExportMetrollTrussToParameter":
+                        Result = ExportTrussToCNC(TypeOfCncExport.ToParameter, CncType.Metroll);
+                        break;
+                    case "CommandExportHowickWallToParameter":
+                        Result = ExportWallToCNC(TypeOfCncExport.ToParameter, CncType.Howick);
+                        break;
+                    case "CommandExportMetrollWallToParameter":
+                        Result = ExportWallToCNC(TypeOfCncExport.ToParameter, CncType.Metroll);
                         break;
                     case "CommandTrussNumberOfScrews":
                         Result = CalculateNumberOfScrewsForTruss();
@@ -351,7 +362,7 @@ namespace QuabeNia.CncExporter
                                         selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
                                             x =>
                                                 x.Symbol.GetParameterValueString(
-                                                    Resources
+                                                    Properties.Resources
                                                         .RememberSelectionUserData_Key_WallStud_Usage) !=
                                                 RevitFamilyTypeParameterData.WallStud.TrussLogValue);
                                         if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
@@ -385,7 +396,7 @@ namespace QuabeNia.CncExporter
                                                             bool isSecondNonZeroRotationAngle = false;
                                                             bool needsAdditionalCut = false;
                                                             CNCElementCollection.AnalyzeLogForAdditionalElementsData(cNCElementOut, out isFirstNonZeroRotationAngle, out isSecondNonZeroRotationAngle, out needsAdditionalCut);
-                                                            if (cNCElementOut.InstanceElement.SetParameterValue(Resources.SharedParameterColumnName_additional_cut, needsAdditionalCut))
+                                                            if (cNCElementOut.InstanceElement.SetParameterValue(Properties.Resources.SharedParameterColumnName_additional_cut, needsAdditionalCut))
                                                             {
                                                                 result = true;
                                                             }

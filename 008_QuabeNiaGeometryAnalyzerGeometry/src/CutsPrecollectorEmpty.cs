@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using QuabeNia.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using QuabeNia.GeometryAnalyzer.Models;
 

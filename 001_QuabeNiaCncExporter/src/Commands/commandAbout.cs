@@ -18,7 +18,7 @@ namespace QuabeNia.CncExporter.Commands
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             Localization.Language = ConfigAppDomain.GetDesiredLanguage("en");
-            QuabeNia.Utilities.AppDomainUtils.ConfigAppDomain.InitAppDomain(Localization.Language, Resources.ApplicationData_ProductH2, Resources.ApplicationData_SubProductH2, commandEHelp.GetHelpURL());
+            QuabeNia.Utilities.AppDomainUtils.ConfigAppDomain.InitAppDomain(Localization.Language, Properties.Resources.ApplicationData_ProductH2, Properties.Resources.ApplicationData_SubProductH2, commandEHelp.GetHelpURL());
 
             Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
             String changes = Localization.GetString("labelAboutText");

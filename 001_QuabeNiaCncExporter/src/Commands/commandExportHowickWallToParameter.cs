@@ -5,12 +5,10 @@ using Autodesk.Revit.DB.Events;
 using System.Windows.Controls;
 using Autodesk.Revit.DB.Structure;
 using System.Windows.Interop;
-using System.Windows;
 using QuabeNia.Utilities.AppDomainUtils;
 using Ac.Mui;
 using QuabeNia.CncExporter.Properties;
 using QuabeNia.CncUtils;
-using QuabeNia.CncExporter.Adapters;
 
 namespace QuabeNia.CncExporter.Commands
 {
@@ -26,8 +24,8 @@ namespace QuabeNia.CncExporter.Commands
             core.message = message;
             core.elements = elements;
 
-            core.action = "CommandExportHowickWallToParametere";
-            core.TransactionName = Localization.GetString("CommandExportHowickWallToParametere");
+            core.action = "CommandExportHowickWallToParameter";
+            core.TransactionName = Localization.GetString("CommandExportHowickWallToParameter");
             core.actionParam = "";
             core.Start();
             message = core.message;

@@ -5,12 +5,10 @@ using Autodesk.Revit.DB.Events;
 using System.Windows.Controls;
 using Autodesk.Revit.DB.Structure;
 using System.Windows.Interop;
-using System.Windows;
 using QuabeNia.Utilities.AppDomainUtils;
 using Ac.Mui;
 using QuabeNia.CncExporter.Properties;
 using QuabeNia.CncUtils;
-using QuabeNia.CncExporter.Adapters;
 
 namespace QuabeNia.CncExporter.Commands
 {

@@ -23,7 +23,7 @@ namespace QuabeNia.CncExporter.Menu
 
                 if (InitializedFromRevitStartUp)
                 {
-                    string updateUrl = "";
+                    string updateUrl = Commands.commandUpdate.UpdateUrl;
                     string appShortName = "";
                     try
                     {

@@ -124,5 +124,23 @@ namespace QuabeNia.CncExporter.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Additional Cut.
+        /// </summary>
+        internal static string SharedParameterColumnName_additional_cut {
+            get {
+                return ResourceManager.GetString("SharedParameterColumnName_additional_cut", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Usage.
+        /// </summary>
+        internal static string RememberSelectionUserData_Key_WallStud_Usage {
+            get {
+                return ResourceManager.GetString("RememberSelectionUserData_Key_WallStud_Usage", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,7 @@
+namespace QuabeNia.Common.ValueProviders.Interfaces
+{
+    public interface IValueProvider<TIn, TOut>
+    {
+        TOut Provide(TIn input);
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuabeNia.HelpWindow.ToolTipModlessWindow
+{
+    public class HelpItem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuabeNia.GeometryAnalyzer.Models;
+
+public class CutInfo
+{
+}
+
+public class FaceInfo
+{
+}

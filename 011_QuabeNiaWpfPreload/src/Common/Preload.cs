@@ -1,0 +1,5 @@
+namespace QuabeNia.Wpf.Common;
+
+public class Preload
+{
+}

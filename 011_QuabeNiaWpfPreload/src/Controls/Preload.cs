@@ -1,0 +1,5 @@
+namespace QuabeNia.Wpf.Controls;
+
+public class Preload
+{
+}

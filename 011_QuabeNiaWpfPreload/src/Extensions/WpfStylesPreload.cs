@@ -1,0 +1,5 @@
+namespace QuabeNia.Wpf.Extensions;
+
+public class WpfStylesPreload
+{
+}

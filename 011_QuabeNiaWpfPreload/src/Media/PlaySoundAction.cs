@@ -1,0 +1,5 @@
+namespace QuabeNia.Microsoft.Xaml.Behaviors.Media;
+
+public class PlaySoundAction
+{
+}

@@ -1,0 +1,5 @@
+namespace QuabeNia.TreeListViewControl.TreeListViewCustom;
+
+public class TextChangedBehavior
+{
+}

@@ -1,0 +1,5 @@
+namespace Ac.WpfControls;
+
+public class IntegerUpDown
+{
+}

@@ -1,0 +1,8 @@
+namespace QuabeNia.Revit.FramingDimensioning.BusinessLogic.Measure.Enums;
+
+public enum MeasurementCategory
+{
+	Horizontal,
+	Vertical,
+	Sloped
+}

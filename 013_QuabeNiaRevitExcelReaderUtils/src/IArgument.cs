@@ -1,0 +1,5 @@
+namespace QuabeNia.Revit.ExcelReader.Utils;
+
+internal interface IArgument<T> {
+    T Value { get; }
+}

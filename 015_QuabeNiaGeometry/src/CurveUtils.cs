@@ -1,0 +1,9 @@
+using Autodesk.Revit.DB;
+
+namespace QuabeNia.Geometry;
+
+public static class CurveUtils {
+    public static XYZ GetEndPoint(Curve curve, int index) {
+        return curve.GetEndPoint(index);
+    }
+}
