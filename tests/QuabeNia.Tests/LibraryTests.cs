@@ -30,6 +30,9 @@ namespace QuabeNia.Tests
 {
     public class LibraryTests
     {
+        // Opening a model first points the user's settings files at the test run's own folder.
+        static LibraryTests() => Model.Open();
+
         private static Document Sample() => Model.Open().ActiveUIDocument.Document;
 
         private static Line Line(double x1, double y1, double x2, double y2) => Autodesk.Revit.DB.Line.CreateBound(new XYZ(x1, y1, 0), new XYZ(x2, y2, 0));
