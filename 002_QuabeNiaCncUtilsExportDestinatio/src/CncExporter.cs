@@ -148,12 +148,11 @@ namespace QuabeNia.CncUtils
             }
 
             var allLogs = AllLogs(wallsAndFrames[0].FrameHost.DirectFrameHost.Document);
-            var notch = cncConfig.CncCommands.FirstOrDefault(c => c.Command == CncCommand.LogNotch);
             foreach (var wallAndFrames in wallsAndFrames)
             {
                 foreach (var frame in wallAndFrames.Frames)
                 {
-                    LogWallsForExport.AddRange(FrameLogs(wallAndFrames.FrameHost.DirectFrameHost, frame, allLogs, notch));
+                    LogWallsForExport.AddRange(FrameLogs(wallAndFrames.FrameHost.DirectFrameHost, frame, allLogs, cncConfig));
                 }
             }
         }
@@ -161,8 +160,9 @@ namespace QuabeNia.CncUtils
         private static List<CNCElement> AllLogs(Document doc) => CncElementUtils.ExtractLocationCurvesForTrussMembers(
             Logs(CollectorUtils.GetElementsOfCategoryClass(doc, typeof(FamilyInstance)).Cast<FamilyInstance>()), CNCElementType.WALL_LOG, null);
 
-        private static IEnumerable<LogForExport> FrameLogs(Element wall, TotalFrame frame, List<CNCElement> allLogs, CncCommandInfo notch)
+        private static IEnumerable<LogForExport> FrameLogs(Element wall, TotalFrame frame, List<CNCElement> allLogs, CncConfig cncConfig)
         {
+            var notch = cncConfig.CncCommands.FirstOrDefault(c => c.Command == CncCommand.LogNotch);
             var frameLogs = Logs(frame.GetAllFrameBeams(wall.Document)).Select(i => i.Id).ToList();
             return allLogs.Where(l => frameLogs.Contains(l.InstanceElement.Id)).Select(l => Record(l, wall, allLogs, notch));
         }
@@ -258,8 +258,7 @@ namespace QuabeNia.CncUtils
         /// </summary>
         public bool ExportLogWall(Element wall, TotalFrame totalFrame, CncConfig cncConfig, ref List<string> createdFilePathList)
         {
-            var notch = cncConfig.CncCommands.FirstOrDefault(c => c.Command == CncCommand.LogNotch);
-            var records = FrameLogs(wall, totalFrame, AllLogs(wall.Document), notch).OrderBy(l => l.FM_SortMark, NaturalOrder).ToList();
+            var records = FrameLogs(wall, totalFrame, AllLogs(wall.Document), cncConfig).OrderBy(l => l.FM_SortMark, NaturalOrder).ToList();
             var path = Path.Combine(DefaultFolder(wall.Document), Label(wall) + ".csv");
             if (!WriteFile(path, LogsText(records)))
             {
