@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using QuabeNia.ElementUtils;
-using QuabeNia.ElementUtils.StorageClasses;
 using QuabeNia.Geometry;
 
 namespace QuabeNia.CncUtils
@@ -77,9 +76,7 @@ namespace QuabeNia.CncUtils
         /// </summary>
         public static CNCElement CollectConnectedElementsForLog(Element host, CNCElementType elementType, CNCElement element, bool append)
         {
-            var logs = CollectorUtils.GetHostedFamilyInstances(host)
-                .Where(i => i.Id != element.InstanceElement.Id && RevitFamilyTypeParameterData.WallStud.UsageOf(i) == RevitFamilyTypeParameterData.WallStud.LogValue)
-                .ToList();
+            var logs = CncExporter.Logs(CollectorUtils.GetHostedFamilyInstances(host).Where(i => i.Id != element.InstanceElement.Id));
             if (!append)
             {
                 element.ConnectedOtherElements.Clear();

@@ -283,7 +283,10 @@ namespace QuabeNia.CncUtils
             return text.ToString();
         }
 
-        private static List<FamilyInstance> Logs(IEnumerable<FamilyInstance> instances) =>
+        /// <summary>
+        /// The instances whose family type's usage is Log.
+        /// </summary>
+        internal static List<FamilyInstance> Logs(IEnumerable<FamilyInstance> instances) =>
             instances.Where(i => RevitFamilyTypeParameterData.WallStud.UsageOf(i) == RevitFamilyTypeParameterData.WallStud.LogValue).ToList();
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using QuabeNia.ElementUtils.StorageClasses;
 using QuabeNia.Revit.FramingExtensions4D;
 using QuabeNia.Revit.FramingExtensions4D.Classes.Selection;
 using QuabeNia.Utilities.Extensions;
@@ -35,9 +34,8 @@ namespace QuabeNia.CncUtils.WallPlusExport
             foreach (var wallAndFrames in walls)
             {
                 var mark = wallAndFrames.FrameHost.DirectFrameHost.GetParameterValueString(CncExporter.MarkParameter);
-                var logs = wallAndFrames.Frames.SelectMany(f => f.GetAllFrameBeams(uidoc.Document))
-                    .Where(l => RevitFamilyTypeParameterData.WallStud.UsageOf(l) == RevitFamilyTypeParameterData.WallStud.LogValue
-                                && l.Location is LocationCurve)
+                var logs = CncExporter.Logs(wallAndFrames.Frames.SelectMany(f => f.GetAllFrameBeams(uidoc.Document)))
+                    .Where(l => l.Location is LocationCurve)
                     .ToList();
                 var rows = logs.Select(Bottom).Distinct().OrderBy(z => z).ToList();
                 foreach (var log in logs)
