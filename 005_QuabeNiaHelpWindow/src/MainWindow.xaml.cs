@@ -88,30 +88,30 @@ namespace QuabeNia.HelpWindow
                 try
                 {
                     var documentPath = $@"{Configuration.DesktopPath}{Configuration.AutoCADVersion}\Help.xaml";
-                    if (!File.Exists(documentPath))
-                        return;
-
-                    var flowDocumentReader = new FlowDocumentReader();
-
+                    if (File.Exists(documentPath))
                     {
-                        var text = File.OpenText(documentPath).ReadToEnd();
+                        var flowDocumentReader = new FlowDocumentReader();
 
-                        text = $"{text.Substring(0, text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}{text.Substring(text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}";
-                        foreach (var h in text.Valids("{", "}"))
-                            text = ($"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}<TextBlock" +
-                                    $"{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length) +
-                                       text.Substring(text.Length)}").ReplacesValids("{", "}", Configuration.Current.ParseWords);
+                        {
+                            var text = File.ReadAllText(documentPath);
 
-                        foreach (var h in Configuration.Current.ParseWords(text).Valids("{", "}"))
-                            text = $"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}</TextBlock>{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length)}";
+                            text = $"{text.Substring(0, text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}{text.Substring(text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}";
+                            foreach (var h in text.Valids("{", "}"))
+                                text = ($"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}<TextBlock" +
+                                        $"{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length) +
+                                           text.Substring(text.Length)}").ReplacesValids("{", "}", Configuration.Current.ParseWords);
 
-                        // The markup's root must be a FlowDocument; anything else throws and is
-                        // reported through Fail below.
-                        flowDocumentReader.Document = System.Windows.Markup.XamlReader.Load(new MemoryStream(Configuration.Current.UTF8.GetBytes(text))) as FlowDocument ?? throw new InvalidOperationException();
+                            foreach (var h in Configuration.Current.ParseWords(text).Valids("{", "}"))
+                                text = $"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}</TextBlock>{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length)}";
+
+                            // The markup's root must be a FlowDocument; anything else throws and is
+                            // reported through Fail below.
+                            flowDocumentReader.Document = System.Windows.Markup.XamlReader.Load(new MemoryStream(Configuration.Current.UTF8.GetBytes(text))) as FlowDocument ?? throw new InvalidOperationException();
+                        }
+                        flowDocumentReader.ViewingMode = FlowDocumentReaderViewingMode.Scroll;
+
+                        Container.Child = flowDocumentReader;
                     }
-                    flowDocumentReader.ViewingMode = FlowDocumentReaderViewingMode.Scroll;
-
-                    Container.Child = flowDocumentReader;
                 }
                 catch (Exception ex)
                 {
