@@ -285,7 +285,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
             finally
             {
@@ -419,7 +419,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
 
             return result;
@@ -473,7 +473,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
             finally
             {
@@ -523,7 +523,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
             finally
             {
@@ -590,7 +590,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
             finally
             {
@@ -657,7 +657,7 @@ namespace QuabeNia.CncExporter
             }
             catch
             {
-                /* ignored */
+                throw;
             }
             finally
             {
