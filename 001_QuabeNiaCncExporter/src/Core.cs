@@ -157,53 +157,51 @@ namespace QuabeNia.CncExporter
                     if (bySettigs)
                     {
                         WPFCNCExportSettings frm = new WPFCNCExportSettings(uiApp);
-                        var res = frm.ShowDialog();
-                        if (res.HasValue && res.Value)
+                        if (frm.ShowDialog() == true)
                         {
                             CNCExportSettings exportSettings = CNCExportSettings.OpenConfig();
                             if (exportSettings != null)
                             {
-                                CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                                cncExporter6.ExportDestination = exportDestination;
+                                CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                                cncExporter.ExportDestination = exportDestination;
                                 CncConfig cncConfig =
                                     CncConfigRepositoryDummy.GetCncConfig(cncType);
-                                cncExporter6.CollectLogsWallFramesData(wallsAndFramesFromStudOrWall, cncConfig, exportSettings);
+                                cncExporter.CollectLogsWallFramesData(wallsAndFramesFromStudOrWall, cncConfig, exportSettings);
 
-                                if (cncExporter6.LogWallsForExport != null && cncExporter6.LogWallsForExport.Count > 0)
+                                if (cncExporter.LogWallsForExport != null && cncExporter.LogWallsForExport.Count > 0)
                                 {
-                                    cncExporter6.LogWallsForExport.RemoveAll(x => string.IsNullOrWhiteSpace(x.FM_SortMark));
+                                    cncExporter.LogWallsForExport.RemoveAll(x => string.IsNullOrWhiteSpace(x.FM_SortMark));
 
                                     List<string> createdFilePathList = new List<string>();
-                                    cncExporter6.LogWallsForExport = cncExporter6.LogWallsForExport.OrderBy(x => x.FM_SortMark, new Utilities.Comparers.AlphanumComparatorIvariantCultureInfo<string>()).ToList();
+                                    cncExporter.LogWallsForExport = cncExporter.LogWallsForExport.OrderBy(x => x.FM_SortMark, new Utilities.Comparers.AlphanumComparatorIvariantCultureInfo<string>()).ToList();
 
-                                    if (!cncExporter6.CheckWallsForExportForMaxLogLenght(exportSettings))
+                                    if (!cncExporter.CheckWallsForExportForMaxLogLenght(exportSettings))
                                     {
                                         return Result.Cancelled;
                                     }
 
                                     if (exportSettings.SortByWall)
                                     {
-                                        if (!cncExporter6.CheckLogsForSortByWallsParametersAndSort(exportSettings.SingleFile))
+                                        if (!cncExporter.CheckLogsForSortByWallsParametersAndSort(exportSettings.SingleFile))
                                         {
                                             return Result.Cancelled;
                                         }
 
-                                        cncExporter6.ExportDataByWall(exportSettings, ref createdFilePathList);
+                                        cncExporter.ExportDataByWall(exportSettings, ref createdFilePathList);
                                     }
                                     else
                                     {
-                                        if (!cncExporter6.CheckLogsForSortByPackParametersAndSort(exportSettings.SingleFile))
+                                        if (!cncExporter.CheckLogsForSortByPackParametersAndSort(exportSettings.SingleFile))
                                         {
                                             return Result.Cancelled;
                                         }
 
-                                        cncExporter6.ExportDataByPack(exportSettings, ref createdFilePathList);
+                                        cncExporter.ExportDataByPack(exportSettings, ref createdFilePathList);
                                     }
 
                                     if (createdFilePathList != null && createdFilePathList.Count > 0)
                                     {
-                                        String msg = "";
-                                        msg = "CNC Export finnished.\n\n";
+                                        String msg = "CNC Export finnished.\n\n";
                                         msg += "Exported logs files:\n";
                                         for (int i = 0; i < createdFilePathList.Count; i++)
                                         {
@@ -229,16 +227,16 @@ namespace QuabeNia.CncExporter
                     else
                     {
                         Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
-                        int counter2 = 0;
-                        CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                        cncExporter6.ExportDestination = exportDestination;
+                        int counter = 0;
+                        CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                        cncExporter.ExportDestination = exportDestination;
                         List<string> createdFilePathList = new List<string>();
                         foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
                         {
                             Progress.SetStatus(
                                 string.Format(
                                     Ac.Mui.Localization.GetString("messagExportintWallToCNCMultipleFrames"),
-                                    ++counter2, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
+                                    ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
                             if (wallAndFrames != null)
                             {
                                 List<TotalFrame> resultList =
@@ -250,7 +248,7 @@ namespace QuabeNia.CncExporter
                                 {
                                     CncConfig cncConfig =
                                         CncConfigRepositoryDummy.GetCncConfig(cncType);
-                                    if (!cncExporter6.ExportLogWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, ref createdFilePathList))
+                                    if (!cncExporter.ExportLogWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, ref createdFilePathList))
                                     {
                                         return Result.Cancelled;
                                     }
@@ -260,8 +258,7 @@ namespace QuabeNia.CncExporter
 
                         if (createdFilePathList != null && createdFilePathList.Count > 0)
                         {
-                            String msg = "";
-                            msg = "CNC Export finnished.\n\n";
+                            String msg = "CNC Export finnished.\n\n";
                             msg += "Exported logs files:\n";
                             for (int i = 0; i < createdFilePathList.Count; i++)
                             {
@@ -282,10 +279,6 @@ namespace QuabeNia.CncExporter
                         Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     result = Result.Cancelled;
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
@@ -312,94 +305,88 @@ namespace QuabeNia.CncExporter
         public static bool SetAdditionalCutParameter(UIApplication uiApp)
         {
             bool result = false;
-            try
+            var doc = uiApp.ActiveUIDocument.Document;
+            GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.TrussLog;
+
+            List<WallAndFrames> wallsAndFramesFromStudOrWall =
+                WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(doc, uiApp.ActiveUIDocument, "",
+                    false, false,
+                    false);
+            wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
+
+            //Cleanups
+            SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
+
+            if (wallsAndFramesFromStudOrWall.Count > 0)
             {
-                var doc11 = uiApp.ActiveUIDocument.Document;
-                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.TrussLog;
-
-                List<WallAndFrames> wallsAndFramesFromStudOrWall =
-                    WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(doc11, uiApp.ActiveUIDocument, "",
-                        false, false,
-                        false);
-                wallsAndFramesFromStudOrWall = SortUtilities.SortByLevelAndId(wallsAndFramesFromStudOrWall);
-
-                //Cleanups
-                SelectionUtils.ClearSelection(uiApp.ActiveUIDocument);
-
-                if (wallsAndFramesFromStudOrWall.Count > 0)
+                Progress.Show(Ac.Mui.Localization.GetString("messageMarkingFrames"), true, false);
+                int counter = 0;
+                foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
                 {
-                    Progress.Show(Ac.Mui.Localization.GetString("messageMarkingFrames"), true, false);
-                    int counter = 0;
-                    foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
+                    if (wallAndFrames != null)
                     {
-                        if (wallAndFrames != null)
+                        Progress.SetStatus(
+                            string.Format(
+                                Ac.Mui.Localization.GetString("messageAnalizingFrames"),
+                                ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
+                        List<TotalFrame> resultList =
+                            wallAndFrames.Frames.FindAll(
+                                x =>
+                                    x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
+                                    Config.ConfigurationType.Frame);
+                        foreach (TotalFrame totalFrame in resultList)
                         {
-                            Progress.SetStatus(
-                                string.Format(
-                                    Ac.Mui.Localization.GetString("messageAnalizingFrames"),
-                                    ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()));
-                            List<TotalFrame> resultList1 =
-                                wallAndFrames.Frames.FindAll(
-                                    x =>
-                                        x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
-                                        Config.ConfigurationType.Frame);
-                            foreach (TotalFrame totalFrame in resultList1)
+                            Progress.SetComment(Ac.Mui.Localization.GetString("messageCollectingFrames"));
+                            List<FamilyInstance> selectedFrameFamilyInstanceFromFrameHostExLogData = totalFrame.GetAllFrameBeams(doc);
+                            if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
+                                selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
+                                0)
                             {
-                                Progress.SetComment(Ac.Mui.Localization.GetString("messageCollectingFrames"));
-                                List<FamilyInstance> selectedFrameFamilyInstanceFromFrameHostExLogData = totalFrame.GetAllFrameBeams(doc11);
+                                //Cleanups
+                                selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
+                                    x => x == null);
                                 if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
                                     selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
                                     0)
                                 {
                                     //Cleanups
                                     selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
-                                        x => x == null);
+                                        x =>
+                                            x.Symbol.GetParameterValueString(
+                                                Properties.Resources
+                                                    .RememberSelectionUserData_Key_WallStud_Usage) !=
+                                            RevitFamilyTypeParameterData.WallStud.TrussLogValue);
                                     if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
                                         selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
                                         0)
                                     {
-                                        //Cleanups
-                                        selectedFrameFamilyInstanceFromFrameHostExLogData.RemoveAll(
-                                            x =>
-                                                x.Symbol.GetParameterValueString(
-                                                    Properties.Resources
-                                                        .RememberSelectionUserData_Key_WallStud_Usage) !=
-                                                RevitFamilyTypeParameterData.WallStud.TrussLogValue);
-                                        if (selectedFrameFamilyInstanceFromFrameHostExLogData != null &&
-                                            selectedFrameFamilyInstanceFromFrameHostExLogData.Count >
-                                            0)
+                                        List<CNCElement> cncTrussMembers =
+                                            CncElementUtils.ExtractLocationCurvesForTrussMembers(
+                                                selectedFrameFamilyInstanceFromFrameHostExLogData,
+                                                CNCElementType.NORMAL, null);
+                                        if (cncTrussMembers != null &&
+                                            cncTrussMembers.Count > 0)
                                         {
-                                            List<CNCElement> cncTrussMembers =
-                                                CncElementUtils.ExtractLocationCurvesForTrussMembers(
-                                                    selectedFrameFamilyInstanceFromFrameHostExLogData,
-                                                    CNCElementType.NORMAL, null);
-                                            if (cncTrussMembers != null &&
-                                                cncTrussMembers.Count > 0)
+                                            //Collect extendedLog data (etc. TC/TT angle to log...)
+                                            cncTrussMembers.ForEach(x => x.CollectLengheningData(false, true));
+                                            foreach (CNCElement cncElement in cncTrussMembers)
                                             {
-                                                //Collect extendedLog data (etc. TC/TT angle to log...)
-                                                cncTrussMembers.ForEach(x => x.CollectLengheningData(false, true));
-                                                foreach (CNCElement cncElement in cncTrussMembers)
+                                                if (cncElement != null &&
+                                                    cncElement.InstanceElement != null &&
+                                                    cncElement.CurveOfInstance != null)
                                                 {
-                                                    if (cncElement != null &&
-                                                        cncElement.InstanceElement != null &&
-                                                        cncElement.CurveOfInstance != null)
+                                                    CNCElement cNCElementOut =
+                                                        CNCElementCollection.CollectConnectedElementsForLog(
+                                                            wallAndFrames.FrameHost.DirectFrameHost,
+                                                            CNCElementType.WALL_LOG, cncElement, false);
+                                                    if (cNCElementOut != null &&
+                                                        cNCElementOut.ConnectedOtherElements != null &&
+                                                        cNCElementOut.ConnectedOtherElements.Count > 0)
                                                     {
-                                                        CNCElement cNCElementOut =
-                                                            CNCElementCollection.CollectConnectedElementsForLog(
-                                                                wallAndFrames.FrameHost.DirectFrameHost,
-                                                                CNCElementType.WALL_LOG, cncElement, false);
-                                                        if (cNCElementOut != null &&
-                                                            cNCElementOut.ConnectedOtherElements != null &&
-                                                            cNCElementOut.ConnectedOtherElements.Count > 0)
+                                                        CNCElementCollection.AnalyzeLogForAdditionalElementsData(cNCElementOut, out bool isFirstNonZeroRotationAngle, out bool isSecondNonZeroRotationAngle, out bool needsAdditionalCut);
+                                                        if (cNCElementOut.InstanceElement.SetParameterValue(Properties.Resources.SharedParameterColumnName_additional_cut, needsAdditionalCut))
                                                         {
-                                                            bool isFirstNonZeroRotationAngle = false;
-                                                            bool isSecondNonZeroRotationAngle = false;
-                                                            bool needsAdditionalCut = false;
-                                                            CNCElementCollection.AnalyzeLogForAdditionalElementsData(cNCElementOut, out isFirstNonZeroRotationAngle, out isSecondNonZeroRotationAngle, out needsAdditionalCut);
-                                                            if (cNCElementOut.InstanceElement.SetParameterValue(Properties.Resources.SharedParameterColumnName_additional_cut, needsAdditionalCut))
-                                                            {
-                                                                result = true;
-                                                            }
+                                                            result = true;
                                                         }
                                                     }
                                                 }
@@ -411,15 +398,11 @@ namespace QuabeNia.CncExporter
                         }
                     }
                 }
-                else
-                {
-                    System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
-                        Ac.Mui.Localization.GetString("CommandSetAdditionalCut"), MessageBoxButtons.OK, MessageBoxIcon.Information);
-                }
             }
-            catch
+            else
             {
-                throw;
+                System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoWallsSelected"),
+                    Ac.Mui.Localization.GetString("CommandSetAdditionalCut"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
             return result;
@@ -445,19 +428,19 @@ namespace QuabeNia.CncExporter
                 if (list.Count > 0)
                 {
                     Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
-                    int counter2 = 0;
-                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                    cncExporter6.ExportDestination = exportDestination;
+                    int counter = 0;
+                    CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                    cncExporter.ExportDestination = exportDestination;
                     foreach (Truss truss in list)
                     {
                         Progress.SetStatus(
                             string.Format(Ac.Mui.Localization.GetString("messagExportintTrussToCNCMultipleFrames"),
-                                ++counter2, list.Count, truss.Id.IntOrLong()));
+                                ++counter, list.Count, truss.Id.IntOrLong()));
                         if (truss != null)
                         {
                             CncConfig cncConfig =
                                 CncConfigRepositoryDummy.GetCncConfig(cncType);
-                            if (!cncExporter6.ExportTruss(truss, cncConfig, CncType.TRUSS_NAD))
+                            if (!cncExporter.ExportTruss(truss, cncConfig, CncType.TRUSS_NAD))
                             {
                                 return Result.Cancelled;
                             }
@@ -470,10 +453,6 @@ namespace QuabeNia.CncExporter
                         Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     result = Result.Cancelled;
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
@@ -495,19 +474,18 @@ namespace QuabeNia.CncExporter
                 if (list.Count > 0)
                 {
                     Progress.Show(Ac.Mui.Localization.GetString("cCalulateCNCSrews"), true, false);
-                    int counter2 = 0;
-                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                    cncExporter6.SetCalculateScrews();
-                    CncConfig howickCncConfig = new CncConfig();
-                    howickCncConfig = CncConfigRepositoryDummy.CreateDefaultCNCCommandHowick(true);
+                    int counter = 0;
+                    CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                    cncExporter.SetCalculateScrews();
+                    CncConfig howickCncConfig = CncConfigRepositoryDummy.CreateDefaultCNCCommandHowick(true);
                     howickCncConfig.SetCalulateScrews();
                     foreach (Truss truss in list)
                     {
                         Progress.SetStatus(string.Format(Ac.Mui.Localization.GetString("messageCalulatingCNCScrewsTruss"),
-                            ++counter2, list.Count, truss.Id.IntOrLong()));
+                            ++counter, list.Count, truss.Id.IntOrLong()));
                         if (truss != null)
                         {
-                            if (!cncExporter6.ExportTruss(truss, howickCncConfig, CncType.TRUSS_NAD))
+                            if (!cncExporter.ExportTruss(truss, howickCncConfig, CncType.TRUSS_NAD))
                             {
                                 return Result.Cancelled;
                             }
@@ -520,10 +498,6 @@ namespace QuabeNia.CncExporter
                         Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     result = Result.Cancelled;
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
@@ -553,15 +527,15 @@ namespace QuabeNia.CncExporter
                 if (wallsAndFramesFromStudOrWall.Count > 0)
                 {
                     Progress.Show(Ac.Mui.Localization.GetString("cCNCExport"), true, false);
-                    int counter2 = 0;
-                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                    cncExporter6.ExportDestination = exportDestination;
+                    int counter = 0;
+                    CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                    cncExporter.ExportDestination = exportDestination;
                     foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
                     {
                         Progress.SetStatus(
                             string.Format(
                                 Ac.Mui.Localization.GetString("messagExportintWallToCNCMultipleFrames"),
-                                ++counter2, wallsAndFramesFromStudOrWall.Count, (wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong()).ToString()));
+                                ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong().ToString()));
                         if (wallAndFrames != null)
                         {
                             List<TotalFrame> resultList =
@@ -573,7 +547,7 @@ namespace QuabeNia.CncExporter
                             {
                                 CncConfig cncConfig =
                                     CncConfigRepositoryDummy.GetCncConfig(cncType);
-                                if (!cncExporter6.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, CncType.WALL_NAD))
+                                if (!cncExporter.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame, cncConfig, CncType.WALL_NAD))
                                 {
                                     return Result.Cancelled;
                                 }
@@ -587,10 +561,6 @@ namespace QuabeNia.CncExporter
                         Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     result = Result.Cancelled;
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
@@ -620,16 +590,16 @@ namespace QuabeNia.CncExporter
                 if (wallsAndFramesFromStudOrWall.Count > 0)
                 {
                     Progress.Show(Ac.Mui.Localization.GetString("cCalulateCNCSrews"), true, false);
-                    int counter2 = 0;
-                    CncUtils.CncExporter cncExporter6 = new CncUtils.CncExporter(uiApp);
-                    cncExporter6.SetCalculateScrews();
+                    int counter = 0;
+                    CncUtils.CncExporter cncExporter = new CncUtils.CncExporter(uiApp);
+                    cncExporter.SetCalculateScrews();
                     CncConfig howickCncConfig = CncConfigRepositoryDummy.CreateDefaultCNCCommandHowick(true);
-                    howickCncConfig.CncCommands.First(x => x.Command == CncCommand.Stud1Stud2).CommandCode = "SCREW_COUNT";
+                    howickCncConfig.CncCommands.First(x => x.Command == CncCommand.Stud1Stud2).CommandCode = CncConfig.ScrewCountCode;
                     foreach (WallAndFrames wallAndFrames in wallsAndFramesFromStudOrWall)
                     {
                         Progress.SetStatus(
                             string.Format(Ac.Mui.Localization.GetString("messageCalulatingCNCScrewsWall"),
-                                ++counter2, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong().ToString()));
+                                ++counter, wallsAndFramesFromStudOrWall.Count, wallAndFrames.FrameHost.DirectFrameHost.Id.IntOrLong().ToString()));
                         if (wallAndFrames != null)
                         {
                             List<TotalFrame> resultList =
@@ -639,7 +609,7 @@ namespace QuabeNia.CncExporter
                                         Config.ConfigurationType.Frame);
                             foreach (TotalFrame totalFrame in resultList)
                             {
-                                if (!cncExporter6.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame,
+                                if (!cncExporter.ExportWall(wallAndFrames.FrameHost.DirectFrameHost, totalFrame,
                                     howickCncConfig, CncType.WALL_NAD))
                                 {
                                     return Result.Cancelled;
@@ -654,10 +624,6 @@ namespace QuabeNia.CncExporter
                         Ac.Mui.Localization.GetString("cCNCExport"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     result = Result.Cancelled;
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
