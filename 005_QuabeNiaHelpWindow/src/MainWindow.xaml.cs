@@ -59,22 +59,22 @@ namespace QuabeNia.HelpWindow
 
                     var documentPath = $@"{Configuration.DesktopPath}{Configuration.AutoCADVersion}\Help.json";
                     if (File.Exists(documentPath))
-                        using (var r = new JsonTextReader(File.OpenText(documentPath)))
+                        using (var reader = new JsonTextReader(File.OpenText(documentPath)))
                         {
-                            var v = JObject.Load(r);
+                            var helpSettings = JObject.Load(reader);
 
                             // A colour entry with a null value, or one that converts to null,
                             // falls back to black.
-                            if (v["Colors"] != null)
+                            if (helpSettings["Colors"] != null)
                             {
-                                var vv = (JObject)v["Colors"];
+                                var colors = (JObject)helpSettings["Colors"];
 
-                                if (vv != null)
-                                    foreach (var w in vv)
-                                        if (w.Value is not null)
-                                            Resources[w.Key.ToString()] = converter.ConvertFrom(Configuration.Current.ParseWords(w.Value.ToString())) ?? converter.ConvertFrom("#000000");
+                                if (colors != null)
+                                    foreach (var color in colors)
+                                        if (color.Value is not null)
+                                            Resources[color.Key] = converter.ConvertFrom(Configuration.Current.ParseWords(color.Value.ToString())) ?? converter.ConvertFrom("#000000");
                                         else
-                                            Resources[w.Key.ToString()] = converter.ConvertFrom("#000000") ?? converter.ConvertFrom("#000000");
+                                            Resources[color.Key] = converter.ConvertFrom("#000000");
                             }
 
                             ColorsText.Foreground = (System.Windows.Media.Brush)Resources["Foreground"];
@@ -92,22 +92,19 @@ namespace QuabeNia.HelpWindow
                     {
                         var flowDocumentReader = new FlowDocumentReader();
 
-                        {
-                            var text = File.ReadAllText(documentPath);
+                        var text = File.ReadAllText(documentPath);
 
-                            text = $"{text.Substring(0, text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}{text.Substring(text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}";
-                            foreach (var h in text.Valids("{", "}"))
-                                text = ($"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}<TextBlock" +
-                                        $"{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length) +
-                                           text.Substring(text.Length)}").ReplacesValids("{", "}", Configuration.Current.ParseWords);
+                        text = $"{text.Substring(0, text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}{text.Substring(text.IndexOf("<FlowDocument", StringComparison.OrdinalIgnoreCase))}";
+                        foreach (var placeholder in text.Valids("{", "}"))
+                            text = ($"{text.Substring(0, text.IndexOf(placeholder, StringComparison.OrdinalIgnoreCase))}<TextBlock" +
+                                    $"{text.Substring(text.IndexOf(placeholder, StringComparison.OrdinalIgnoreCase) + placeholder.Length)}").ReplacesValids("{", "}", Configuration.Current.ParseWords);
 
-                            foreach (var h in Configuration.Current.ParseWords(text).Valids("{", "}"))
-                                text = $"{text.Substring(0, text.IndexOf(h, StringComparison.OrdinalIgnoreCase))}</TextBlock>{text.Substring(text.IndexOf(h, StringComparison.OrdinalIgnoreCase) + h.Length)}";
+                        foreach (var placeholder in Configuration.Current.ParseWords(text).Valids("{", "}"))
+                            text = $"{text.Substring(0, text.IndexOf(placeholder, StringComparison.OrdinalIgnoreCase))}</TextBlock>{text.Substring(text.IndexOf(placeholder, StringComparison.OrdinalIgnoreCase) + placeholder.Length)}";
 
-                            // The markup's root must be a FlowDocument; anything else throws and is
-                            // reported through Fail below.
-                            flowDocumentReader.Document = System.Windows.Markup.XamlReader.Load(new MemoryStream(Configuration.Current.UTF8.GetBytes(text))) as FlowDocument ?? throw new InvalidOperationException();
-                        }
+                        // The markup's root must be a FlowDocument; anything else throws and is
+                        // reported through Fail below.
+                        flowDocumentReader.Document = System.Windows.Markup.XamlReader.Load(new MemoryStream(Configuration.Current.UTF8.GetBytes(text))) as FlowDocument ?? throw new InvalidOperationException();
                         flowDocumentReader.ViewingMode = FlowDocumentReaderViewingMode.Scroll;
 
                         Container.Child = flowDocumentReader;
@@ -121,14 +118,14 @@ namespace QuabeNia.HelpWindow
 
             try
             {
-                using var wc = new WebClient();
+                using var webClient = new WebClient();
                 // These headers ask caches and proxies for a fresh copy, so a new version is seen
                 // on the next start.
-                wc.Headers.Add("Cache-Control", "no-cache, no-store, must-revalidate");
-                wc.Headers.Add("Pragma", "no-cache");
-                wc.Headers.Add("Expires", "0");
+                webClient.Headers.Add("Cache-Control", "no-cache, no-store, must-revalidate");
+                webClient.Headers.Add("Pragma", "no-cache");
+                webClient.Headers.Add("Expires", "0");
                 
-                var help = JsonConvert.DeserializeObject<Help?>(wc.DownloadString($"{Configuration.AssemblyUrl}Help.json"));
+                var help = JsonConvert.DeserializeObject<Help?>(webClient.DownloadString($"{Configuration.AssemblyUrl}Help.json"));
 
                 // A null result, or one with no version, counts as the current version, so no
                 // prompt is shown.
