@@ -22,8 +22,7 @@ public class ParallelLinesDirectionEqualityComparer : IEqualityComparer<Line>
 	/// </summary>
 	public bool Equals(Line line1, Line line2)
 	{
-		var result = _parallelVectorEqualityComparer.Equals(line1.Direction, line2.Direction);
-		return result;
+		return _parallelVectorEqualityComparer.Equals(line1.Direction, line2.Direction);
 	}
 
 	/// <summary>
@@ -32,7 +31,6 @@ public class ParallelLinesDirectionEqualityComparer : IEqualityComparer<Line>
 	/// </summary>
 	public int GetHashCode(Line line)
 	{
-		var hashCode = _parallelVectorEqualityComparer.GetHashCode(line.Direction);
-		return hashCode;
+		return _parallelVectorEqualityComparer.GetHashCode(line.Direction);
 	}
 }
