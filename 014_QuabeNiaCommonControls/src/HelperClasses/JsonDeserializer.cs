@@ -14,15 +14,15 @@ namespace QuabeNia.CommonControls.HelperClasses
         /// </summary>
         public static T DeserializeJsonFromUrl(string url)
         {
-            using (var wc = new WebClient())
+            using (var webClient = new WebClient())
             {
                 // Download errors are not caught here and reach the caller.
-                var json = wc.DownloadData(url);
+                var data = webClient.DownloadData(url);
                 // Always decoded as UTF-8, whatever charset the server sends.
-                var cont = Encoding.UTF8.GetString(json);
+                var json = Encoding.UTF8.GetString(data);
                 try
                 {
-                    return JsonConvert.DeserializeObject<T>(cont);
+                    return JsonConvert.DeserializeObject<T>(json);
                 }
                 catch (Exception)
                 {
@@ -70,12 +70,12 @@ namespace QuabeNia.CommonControls.HelperClasses
         /// <summary>
         /// Serialize Json.
         /// </summary>
-        public static string Serialize(object json)
+        public static string Serialize(object value)
         {
             try
             {
                 // Returns null if serialization throws.
-                return JsonConvert.SerializeObject(json);
+                return JsonConvert.SerializeObject(value);
             }
             catch
             {
